@@ -281,14 +281,14 @@ public class EventHandler : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if(GlobalInfo.MainGameInfo.health < 0)
+		if(GlobalInfo.MainGameInfo.health < 0 && !gameOverFlag)
 		{
 			gameOverFlag = true;
 			gameOverLabel.SetActive(true);
 			StartCoroutine(LoadScoreScene());
 		}
 
-		if( GlobalInfo.MainGameInfo.maxGTAAmmo <= 0 && GlobalInfo.MainGameInfo.maxGTGAmmo <= 0)
+		if( GlobalInfo.MainGameInfo.maxGTAAmmo <= 0 && GlobalInfo.MainGameInfo.maxGTGAmmo <= 0 && !gameOverFlag)
 		{
 			gameOverFlag = true;
 			gameOverLabel.SetActive(true);
@@ -474,7 +474,7 @@ public class EventHandler : MonoBehaviour {
 	//======================================================================
 	public void OnResumeButtonPressed()
 	{
-		Camera.main.GetComponent<AdmobGwangGo>().jflag = true;
+		Camera.main.GetComponent<AdmobGwangGo>().jflag = false;
 		GlobalInfo.MainGameInfo.pauseFlag = false;
 		
 		Time.timeScale = 1.0f;
@@ -764,6 +764,7 @@ public class EventHandler : MonoBehaviour {
 		case GlobalInfo.GameLevel.ThirdStage:
                 googleAnalytics.LogScreen("AirThirdMission");
 			GlobalInfo.MainGameInfo.maxGTAAmmo = 30;
+			GlobalInfo.MainGameInfo.maxGTGAmmo = 350;
 			GlobalInfo.MainGameInfo.health = 300;
 			thirdStage_Origin.SetActive(true);
 			
@@ -781,6 +782,7 @@ public class EventHandler : MonoBehaviour {
 		case GlobalInfo.GameLevel.ForthStage:
                 googleAnalytics.LogScreen("AirForthMission");
 			GlobalInfo.MainGameInfo.maxGTAAmmo = 50;
+			GlobalInfo.MainGameInfo.maxGTGAmmo = 300;
 			GlobalInfo.MainGameInfo.health = 300;
 			forthStage_Origin.SetActive(true);
 			
@@ -798,6 +800,7 @@ public class EventHandler : MonoBehaviour {
 		case GlobalInfo.GameLevel.FifthStage:
                 googleAnalytics.LogScreen("AirFifthMission");
 			GlobalInfo.MainGameInfo.maxGTAAmmo = 50;
+			GlobalInfo.MainGameInfo.maxGTGAmmo = 100;
 			GlobalInfo.MainGameInfo.health = 350;
 			fifthStage_Origin.SetActive(true);
 			

@@ -153,6 +153,11 @@ public class JobTests
 		Assert.Equal(0.0f, Time.timeScale);
 		Program.Run("wait 0.3");
 		AssertAt(handler.levelFail, 0.0f, 0.0f);
+		// Game over starts one fail routine: with time running again, no other one brings the panel back.
+		Time.timeScale = 1.0f;
+		Program.Run("wait 5.5");
+		AssertAt(handler.levelFail, 0.0f, 0.0f);
+		Assert.Equal(1.0f, Time.timeScale);
 	}
 
 	[Theory]
@@ -302,6 +307,15 @@ public class JobTests
 		Assert.Equal(30, GlobalInfo.MainGameInfo.maxGTAAmmo);
 		Assert.Equal(400, GlobalInfo.MainGameInfo.maxGTGAmmo);
 		AssertArrivals(handler.mission_2, handler.secondStage_reinforcement, 60.0f);
+
+		// The next stage gets its own ground ammo, whatever was left of the last.
+		GlobalInfo.MainGameInfo.maxGTGAmmo = 0;
+		ClearStage(handler.secondStage_reinforcement);
+		Program.Run("wait 1");
+		Program.Run("OnNextLevelPressed");
+		Program.Run("OnMissionBriefPlayPressed");
+		Program.Run("wait 0.5");
+		Assert.Equal(350, GlobalInfo.MainGameInfo.maxGTGAmmo);
 	}
 
 	[Fact]

@@ -315,7 +315,7 @@ public class EventHandler : MonoBehaviour {
 		if(GlobalInfo.MainGameInfo.maxGTGAmmo <= 0)
 			gtgLabel.GetComponent<UILabel>().text = "0";
 
-		if(GlobalInfo.MainGameInfo.currentLevel == 0)
+		if(GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.FirstStage)
 		{	
 			if(firstStage_Origin.transform.childCount == 0)
 		   {
@@ -627,8 +627,8 @@ public class EventHandler : MonoBehaviour {
 		if(GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.SixthStage)
 		{
 			StartCoroutine(ComingSoon());
-			GlobalInfo.MainGameInfo.maxLevelIndex = 4;
-			PlayerPrefs.SetInt("MaxLevel", 4);
+			GlobalInfo.MainGameInfo.maxLevelIndex = (int)GlobalInfo.GameLevel.FifthStage;
+			PlayerPrefs.SetInt("MaxLevel", (int)GlobalInfo.GameLevel.FifthStage);
 		}
 		else
 		{

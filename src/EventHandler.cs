@@ -167,10 +167,7 @@ public class EventHandler : MonoBehaviour {
 
 	public void OnYesExitLevel()
 	{
-		int temp = 0;
-		
-		temp = PlayerPrefs.GetInt("MaxLevel");
-		if(temp < (int)GlobalInfo.MainGameInfo.currentLevel)
+		if(PlayerPrefs.GetInt("MaxLevel") < (int)GlobalInfo.MainGameInfo.currentLevel)
 		{
 			PlayerPrefs.SetInt("MaxLevel", (int)GlobalInfo.MainGameInfo.currentLevel);
 			GlobalInfo.MainGameInfo.maxLevelIndex = (int)GlobalInfo.MainGameInfo.currentLevel;
@@ -245,10 +242,7 @@ public class EventHandler : MonoBehaviour {
 
 	IEnumerator LevelClear()
 	{
-		int temp = 0;
-		
-		temp = PlayerPrefs.GetInt("MaxLevel");
-		if(temp < (int)GlobalInfo.MainGameInfo.currentLevel)
+		if(PlayerPrefs.GetInt("MaxLevel") < (int)GlobalInfo.MainGameInfo.currentLevel)
 		{
 			PlayerPrefs.SetInt("MaxLevel", (int)GlobalInfo.MainGameInfo.currentLevel);
 			GlobalInfo.MainGameInfo.maxLevelIndex = (int)GlobalInfo.MainGameInfo.currentLevel;
@@ -573,10 +567,7 @@ public class EventHandler : MonoBehaviour {
 		GlobalInfo.MainGameInfo.pauseFlag = false;
 		Time.timeScale = 1.0f;
         
-		int temp = 0;
-		
-		temp = PlayerPrefs.GetInt("MaxLevel");
-		if(temp < (int)GlobalInfo.MainGameInfo.currentLevel)
+		if(PlayerPrefs.GetInt("MaxLevel") < (int)GlobalInfo.MainGameInfo.currentLevel)
 		{
 			PlayerPrefs.SetInt("MaxLevel", (int)GlobalInfo.MainGameInfo.currentLevel);
 			GlobalInfo.MainGameInfo.maxLevelIndex = (int)GlobalInfo.MainGameInfo.currentLevel;
@@ -642,10 +633,7 @@ public class EventHandler : MonoBehaviour {
 			{
 				AudioListener.volume = 0.0f;
 			}
-			int temp = 0;
-			
-			temp = PlayerPrefs.GetInt("MaxLevel");
-			if(temp < (int)GlobalInfo.MainGameInfo.currentLevel)
+			if(PlayerPrefs.GetInt("MaxLevel") < (int)GlobalInfo.MainGameInfo.currentLevel)
 			{
 				PlayerPrefs.SetInt("MaxLevel", (int)GlobalInfo.MainGameInfo.currentLevel);
 				GlobalInfo.MainGameInfo.maxLevelIndex = (int)GlobalInfo.MainGameInfo.currentLevel;

@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the example's game scene frame by frame and sends messages as the buttons do.
-public class JobTests
+public class GameSceneTests
 {
 	static EventHandler handler
 	{
@@ -64,7 +64,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J1_MissionStartSetsUpTheFirstStageOnItsTimeline()
+	public void MissionStartSetsUpTheFirstStageOnItsTimeline()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Assert.Equal(0, GlobalInfo.MainGameInfo.score);
@@ -97,7 +97,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_HudShowsAmmoAndLocksTheFireButtonsWhilePaused()
+	public void HudShowsAmmoAndLocksTheFireButtonsWhilePaused()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Assert.Equal("20", handler.gtaLabel.GetComponent<UILabel>().text);
@@ -113,7 +113,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_StageClearsOnceItsOriginIsEmptyReinforcementsIncluded()
+	public void StageClearsOnceItsOriginIsEmptyReinforcementsIncluded()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Program.Run("wait 31");
@@ -140,7 +140,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_GameOverShowsTheLabelThenTheFailPanelAndStopsTime()
+	public void GameOverShowsTheLabelThenTheFailPanelAndStopsTime()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Hits(101);
@@ -176,7 +176,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_PauseStopsTheGameUnderTheMenuAndResumeBringsItBack()
+	public void PauseStopsTheGameUnderTheMenuAndResumeBringsItBack()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		int shown = playads.interstitialsShown;
@@ -206,7 +206,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_ExitDialogNoReturnsAndYesSavesAndQuits()
+	public void ExitDialogNoReturnsAndYesSavesAndQuits()
 	{
 		Begin(GlobalInfo.GameLevel.ThirdStage, 1);
 		Program.Run("OnExitButtonPressed");
@@ -228,7 +228,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_ReplayAfterAClearGoesBackToTheStageJustCleared()
+	public void ReplayAfterAClearGoesBackToTheStageJustCleared()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		ClearStage(handler.firstStage_reinforcement);
@@ -259,7 +259,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_MenuSavesProgressRunsTimeAndLeavesForSceneOne()
+	public void MenuSavesProgressRunsTimeAndLeavesForSceneOne()
 	{
 		Begin(GlobalInfo.GameLevel.ThirdStage);
 		Time.timeScale = 0.0f;
@@ -282,7 +282,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_NextMissionShowsTheBriefThenPlaysTheNewStage()
+	public void NextMissionShowsTheBriefThenPlaysTheNewStage()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		ClearStage(handler.firstStage_reinforcement);
@@ -319,7 +319,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_CampaignEndShowsComingSoonAndBackSlidesItAway()
+	public void CampaignEndShowsComingSoonAndBackSlidesItAway()
 	{
 		Begin(GlobalInfo.GameLevel.FifthStage);
 		ClearStage(handler.fifthStage_reinforcement);
@@ -336,7 +336,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_JoysticksSteer()
+	public void JoysticksSteer()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Program.Run("OnLeftJoystickPressed");
@@ -350,7 +350,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_AHitCostsHealthReddensAndShakesOnce()
+	public void AHitCostsHealthReddensAndShakesOnce()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		UISprite blood = Program.controller.GetComponent<HealthBehaviour>().bloodSprite.GetComponent<UISprite>();
@@ -371,7 +371,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_OverlayFadesShakeDecaysAndBarShowsHealthOverTheStagesTotal()
+	public void OverlayFadesShakeDecaysAndBarShowsHealthOverTheStagesTotal()
 	{
 		Begin(GlobalInfo.GameLevel.SecondStage);
 		HealthBehaviour display = Program.controller.GetComponent<HealthBehaviour>();
@@ -398,7 +398,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_EnemiesLeaveTheirOriginOnceTheirLifeTimeHasPassed()
+	public void EnemiesLeaveTheirOriginOnceTheirLifeTimeHasPassed()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		Program.Run("wait 29.4");
@@ -408,7 +408,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_ARequestedInterstitialIsShownOnce()
+	public void ARequestedInterstitialIsShownOnce()
 	{
 		Begin(GlobalInfo.GameLevel.FirstStage);
 		AdmobGwangGo ads = Camera.main.GetComponent<AdmobGwangGo>();
